@@ -42,7 +42,11 @@ internal static class HeyCaddySetup
             // Waiting keeps the scripts on disk until PowerShell exits, since the finally block
             // deletes the folder.
             using (Process p = Process.Start(psi))
+            {
                 p.WaitForExit();
+                if (p.ExitCode != 0)
+                    throw new Exception("The installer script exited with code " + p.ExitCode + ".");
+            }
             return 0;
         }
         catch (Exception ex)
